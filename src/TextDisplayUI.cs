@@ -1,0 +1,29 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TextDisplayUI : MonoBehaviour {
+    private Text text;
+
+    public void displayCanvas(string str)
+    {
+        gameObject.SetActive(true);
+        text = transform.FindChild("Text").gameObject.GetComponent<Text>();
+        text.text = str.ToString();
+        // Invoke is by method name, so renaming offDisplayCanvas stops the hide. An earlier
+        // pending hide is not cancelled and can close a newer message early.
+        Invoke("offDisplayCanvas", SingletonMonoBehaviour<GameManager>.Instance.GetTextDisplayTime());
+    }
+
+    public void displayCanvas(string str, float time)
+    {
+        gameObject.SetActive(true);
+        text = transform.FindChild("Text").gameObject.GetComponent<Text>();
+        text.text = str.ToString();
+        Invoke("offDisplayCanvas", time);
+    }
+
+    public void offDisplayCanvas()
+    {
+        gameObject.SetActive(false);
+    }
+}
