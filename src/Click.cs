@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Click : MonoBehaviour
+{
+    public long gold;
+}
