@@ -45,7 +45,7 @@ public class PlayerStatusUI : MonoBehaviour
 
         if(Result)
         {
-            float _gold = click.gold;
+            long _gold = click.gold;
             // Always two decimals, e.g. 1.5 becomes "1.50".
             string _coluoli = GameManager.Instance.Calorie.ToString("F2");
 

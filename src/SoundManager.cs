@@ -40,8 +40,8 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     }
 
     /// <summary>
-    /// Main and GameClear load synchronously. The system button clip loads asynchronously, so
-    /// _system stays null until that finishes.
+    /// Main, Title, GameClear, GameOver and the back button clip load synchronously. The system
+    /// button clip loads asynchronously, so _system stays null until that finishes.
     /// </summary>
     private IEnumerator _allSoundsLoad() {
         // main
@@ -49,6 +49,15 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 
         // gameClear
         _gameClear = Resources.Load ("Sounds/BGM/GameClear_") as AudioClip;
+
+        // title
+        _title = Resources.Load ("Sounds/BGM/Title_") as AudioClip;
+
+        // gameOver
+        _gameOver = Resources.Load ("Sounds/BGM/GameOver_") as AudioClip;
+
+        // 戻る
+        _back = Resources.Load ("Sounds/SE/BackButton_") as AudioClip;
 
         // システム
         ResourceRequest request = Resources.LoadAsync<AudioClip>("Sounds/SE/SystemButton_");
@@ -114,8 +123,8 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     private List<AudioSource> InstantiateAudioSourceList(int num)
     {
         List<AudioSource> list = new List<AudioSource>();
-        // Creates seMaxNum - 1 sources, so 3 gives two pooled sources.
-        for (int i = 0; i < num - 1; i++)
+        // Creates seMaxNum sources, one for each sound effect that can play at once.
+        for (int i = 0; i < num; i++)
         {
             AudioSource audioSource = gameObject.AddComponent<AudioSource>();
             audioSource.playOnAwake = false;

@@ -9,8 +9,8 @@ public class TextDisplayUI : MonoBehaviour {
         gameObject.SetActive(true);
         text = transform.FindChild("Text").gameObject.GetComponent<Text>();
         text.text = str.ToString();
-        // Invoke is by method name, so renaming offDisplayCanvas stops the hide. An earlier
-        // pending hide is not cancelled and can close a newer message early.
+        // Invoke is by method name, so renaming offDisplayCanvas stops the hide.
+        CancelInvoke("offDisplayCanvas");
         Invoke("offDisplayCanvas", SingletonMonoBehaviour<GameManager>.Instance.GetTextDisplayTime());
     }
 
@@ -19,6 +19,7 @@ public class TextDisplayUI : MonoBehaviour {
         gameObject.SetActive(true);
         text = transform.FindChild("Text").gameObject.GetComponent<Text>();
         text.text = str.ToString();
+        CancelInvoke("offDisplayCanvas");
         Invoke("offDisplayCanvas", time);
     }
 
