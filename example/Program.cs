@@ -58,18 +58,19 @@ public static class Program
         }
         string member = arg.Substring(dot + 1);
         int cut = member.IndexOfAny(new[] { '=', ':' });
+        bool set = cut >= 0 && member[cut] == '=';
         string name = cut < 0 ? member : member.Substring(0, cut);
-        string[] values = cut < 0 ? new string[0] : member[cut] == '=' ? new[] { member.Substring(cut + 1) } : member.Substring(cut + 1).Split(',');
+        string[] values = cut < 0 ? new string[0] : set ? new[] { member.Substring(cut + 1) } : member.Substring(cut + 1).Split(',');
         foreach (var script in target.GetComponents<MonoBehaviour>())
         {
-            var field = script.GetType().GetField(name);
-            if (field != null && cut >= 0 && member[cut] == '=')
+            var field = set ? script.GetType().GetField(name) : null;
+            if (field != null)
             {
                 field.SetValue(script, Convert.ChangeType(values[0], field.FieldType, CultureInfo.InvariantCulture));
                 return;
             }
-            var method = script.GetType().GetMethods().FirstOrDefault(m => m.Name == name && m.GetParameters().Length == values.Length);
-            if (method != null && (cut < 0 || member[cut] == ':'))
+            var method = set ? null : script.GetType().GetMethods().FirstOrDefault(m => m.Name == name && m.GetParameters().Length == values.Length);
+            if (method != null)
             {
                 method.Invoke(script, method.GetParameters().Select((p, i) => Convert.ChangeType(values[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
                 return;
