@@ -153,10 +153,12 @@ public class Reference : MonoBehaviour {
     }
 
     private void _buttonActive() {
-        // At either end, only that end's button is hidden.
+        // At either end, that end's button is hidden and the other one shown.
         if (Page <= 0){
             AheadButton.gameObject.SetActive (false);
+            NextButton.gameObject.SetActive (true);
         } else if (Page >= MaxPage){
+            AheadButton.gameObject.SetActive (true);
             NextButton.gameObject.SetActive (false);
         } else {
             AheadButton.gameObject.SetActive (true);

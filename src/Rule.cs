@@ -64,7 +64,9 @@ public class Rule : MonoBehaviour {
     private void _buttonActive() {
         if (Page <= 0){
             AheadButton.gameObject.SetActive (false);
+            NextButton.gameObject.SetActive (true);
         } else if (Page >= MaxPage){
+            AheadButton.gameObject.SetActive (true);
             NextButton.gameObject.SetActive (false);
         } else {
             AheadButton.gameObject.SetActive (true);

@@ -35,9 +35,10 @@ public class SocialShare : MonoBehaviour
     private IEnumerator Share(bool result)
     {
         // The screenshot file appears later, so the loop polls once per frame until it exists with
-        // a nonzero size.
+        // a nonzero size. An earlier share's file is removed first, and the wait gives up after 10 s.
         Application.CaptureScreenshot("screenShot.png");
         texture_url = Application.persistentDataPath + "/screenShot.png";
+        if (System.IO.File.Exists(texture_url)) System.IO.File.Delete(texture_url);
         Handheld.SetActivityIndicatorStyle(AndroidActivityIndicatorStyle.Small);
         Handheld.StartActivityIndicator();
         long filesize = 0;
@@ -46,6 +47,12 @@ public class SocialShare : MonoBehaviour
         while (filesize == 0)
         {
             yield return null;
+            time += Time.deltaTime;
+            if (time > 10f)
+            {
+                Handheld.StopActivityIndicator();
+                yield break;
+            }
 
             var fi = new System.IO.FileInfo(texture_url);
             if (fi.Exists) filesize = fi.Length;

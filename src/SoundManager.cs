@@ -71,12 +71,12 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 
     public void PlaySystemButtonSound() {
         AudioSource targetAudioSource = GetStoppedAudioSoureFromList(audioSourceSEs);
-        targetAudioSource.PlayOneShot(_system);
+        if (targetAudioSource != null) targetAudioSource.PlayOneShot(_system);
     }
 
     public void PlayBackButtonSound() {
         AudioSource targetAudioSource = GetStoppedAudioSoureFromList(audioSourceSEs);
-        targetAudioSource.PlayOneShot(_back);
+        if (targetAudioSource != null) targetAudioSource.PlayOneShot(_back);
     }
 
     public void PlayGameClearSound(bool flag) {

@@ -130,6 +130,13 @@ public class JobTests
         Assert.Equal("ねこ2", Shown("Reference/TitleText"));
         Assert.Equal("ねこの説明2", Shown("Reference/BodyText"));
         Assert.Equal("cat_1", SpriteShown("Reference/Image"));
+
+        guide.MaxPage = 1; // a guide of two pages
+        guide.AheadPage();
+        guide.NextPage();
+        Assert.True(Find("Reference/AheadButton").activeSelf);
+        guide.AheadPage();
+        Assert.True(Find("Reference/NextButton").activeSelf);
     }
 
     [Fact]
@@ -149,6 +156,13 @@ public class JobTests
         rule.AheadPage();
         Assert.Equal("ルール3", Shown("Rule/Text"));
         Assert.Equal("rule_2", SpriteShown("Rule/Image"));
+
+        rule.MaxPage = 1; // two pages
+        rule.AheadPage();
+        rule.AheadPage();
+        Assert.True(Find("Rule/NextButton").activeSelf);
+        rule.NextPage();
+        Assert.True(Find("Rule/AheadButton").activeSelf);
     }
 
     [Fact]
@@ -210,6 +224,7 @@ public class JobTests
         }
 
         for (int i = 0; i < 3; i++) sound.PlaySystemButtonSound();
+        sound.PlayBackButtonSound(); // the pool is full: not played
         Assert.Equal(3, sources.Skip(1).Count(s => s.isPlaying));
         Run(1);
         sound.PlayBackButtonSound();
@@ -235,6 +250,8 @@ public class JobTests
 
         click.gold = 123456789012;
         Script<SocialShare>("ResultShare").OnPushShare();
+        Engine.Frame(0.25f);
+        Assert.Equal(posts + 1, LegacySocialConnector.Posts.Count); // not the earlier screenshot: the new one is taken at this frame's end
         Run(1);
         Assert.Contains("3分間で1234億5678万9012円！", LegacySocialConnector.Posts.Last().text);
     }
