@@ -47,45 +47,45 @@ public class PlayerStatusUI : MonoBehaviour
         {
             long _gold = click.gold;
             // Always two decimals, e.g. 1.5 becomes "1.50".
-            string _coluoli = GameManager.Instance.Calorie.ToString("F2");
+            string _calorie = GameManager.Instance.Calorie.ToString("F2");
 
             // Tiers are checked in ascending order and each upper bound is exclusive. For example,
             // 300000000000 lands in the "< 500000000000" tier.
             if(_gold < 5000000000)
             {
-                text.text = "遊び方を見て研究ニャ！\n" + "約" + _coluoli + "kcalくらい消費かもニャ！";
+                text.text = "遊び方を見て研究ニャ！\n" + "約" + _calorie + "kcalくらい消費かもニャ！";
             }
             else if (_gold < 10000000000)
             {
-                text.text = "遊び方を見て研究ニャ！\n" + "約" + _coluoli + "kcalくらい消費かもニャ！";
+                text.text = "遊び方を見て研究ニャ！\n" + "約" + _calorie + "kcalくらい消費かもニャ！";
             }
             else if (_gold < 50000000000)
             {
-                text.text = "タップとアイテムが足りないニャ！\n" + "約" + _coluoli + "kcalくらい消費かもニャ！";
+                text.text = "タップとアイテムが足りないニャ！\n" + "約" + _calorie + "kcalくらい消費かもニャ！";
             }
             else if (_gold < 100000000000)
             {
-                text.text = "1000億円で顔が変化するニャ！？\n" + "約" + _coluoli + "kcalくらい消費かもニャ！";
+                text.text = "1000億円で顔が変化するニャ！？\n" + "約" + _calorie + "kcalくらい消費かもニャ！";
             }
             else if (_gold < 500000000000)
             {
-                text.text = "5000億円で何かが起こるニャ！？\n" + "約" + _coluoli + "kcalくらい消費かもニャ！";
+                text.text = "5000億円で何かが起こるニャ！？\n" + "約" + _calorie + "kcalくらい消費かもニャ！";
             }
             else if (_gold < 1000000000000)
             {
-                text.text = "1兆円であの顔に・・・！？\n" + "約" + _coluoli + "kcalくらい消費かもニャ！";
+                text.text = "1兆円であの顔に・・・！？\n" + "約" + _calorie + "kcalくらい消費かもニャ！";
             }
             else if (_gold < 5000000000000)
             {
-                text.text = "5兆円でギャンブラー顔になる！？\n" + "約" + _coluoli + "kcalくらい消費かもニャ！";
+                text.text = "5兆円でギャンブラー顔になる！？\n" + "約" + _calorie + "kcalくらい消費かもニャ！";
             }
             else if (_gold < 10000000000000)
             {
-                text.text = "10兆円でシークレット顔になるニャ！\n" + "約" + _coluoli + "kcalくらい消費かもニャ！";
+                text.text = "10兆円でシークレット顔になるニャ！\n" + "約" + _calorie + "kcalくらい消費かもニャ！";
             }
             else if (_gold >= 10000000000000)
             {
-                text.text = "伝説のねこを探す旅にでるニャ！\n" + "約" + _coluoli + "kcalくらい消費かもニャ！";
+                text.text = "伝説のねこを探す旅にでるニャ！\n" + "約" + _calorie + "kcalくらい消費かもニャ！";
             }
         }
 

@@ -148,9 +148,9 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     private static AudioClip GetAudioClipFromRoadedList(string clipName, List<AudioClip> clipList)
     {
         // Matches the exact clip name.
-        AudioClip returnAS = clipList.Find(i => i.name == clipName);
-        if (returnAS == null && _enableDebugMonitor) Debug.LogWarning("オーディオクリップ「" + clipName + "」は読み込まれていません。");
-        return returnAS;
+        AudioClip returnClip = clipList.Find(i => i.name == clipName);
+        if (returnClip == null && _enableDebugMonitor) Debug.LogWarning("オーディオクリップ「" + clipName + "」は読み込まれていません。");
+        return returnClip;
     }
 
     // 指定したフォルダからオーディオクリップをロードし、リストにして返す
