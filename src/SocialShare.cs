@@ -62,8 +62,7 @@ public class SocialShare : MonoBehaviour
 
         if (result)
         {
-            long _gold = click.gold;
-            string text = "#招き猫くりっかー \n" + "3分間で" + CurrencyManager.Instance.GetCurrencyIntoStringForKansuji(_gold) + "！" + "\n新ジャンルのスピードクリッカーに挑戦！\n[iOS] まもなく配信 \n[Android]";
+            string text = "#招き猫くりっかー \n" + "3分間で" + CurrencyManager.Instance.GetCurrencyIntoStringForKansuji(click.gold) + "！" + "\n新ジャンルのスピードクリッカーに挑戦！\n[iOS] まもなく配信 \n[Android]";
             string url = "https://app.example/download";
 
             LegacySocialConnector.PostMessage(LegacySocialConnector.ServiceType.Twitter, text, url, texture_url);

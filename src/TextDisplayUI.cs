@@ -8,17 +8,17 @@ public class TextDisplayUI : MonoBehaviour {
     {
         gameObject.SetActive(true);
         text = transform.FindChild("Text").gameObject.GetComponent<Text>();
-        text.text = str.ToString();
+        text.text = str;
         // Invoke is by method name, so renaming offDisplayCanvas stops the hide.
         CancelInvoke("offDisplayCanvas");
-        Invoke("offDisplayCanvas", SingletonMonoBehaviour<GameManager>.Instance.GetTextDisplayTime());
+        Invoke("offDisplayCanvas", GameManager.Instance.GetTextDisplayTime());
     }
 
     public void displayCanvas(string str, float time)
     {
         gameObject.SetActive(true);
         text = transform.FindChild("Text").gameObject.GetComponent<Text>();
-        text.text = str.ToString();
+        text.text = str;
         CancelInvoke("offDisplayCanvas");
         Invoke("offDisplayCanvas", time);
     }

@@ -23,15 +23,11 @@ public class UnityAdsManager : SingletonMonoBehaviour<UnityAdsManager>
 	{
 		base.Awake ();
 
-		string Game_ID;
-
-		Game_ID = gameID_Android;
-
 		if(Advertisement.isSupported)
 		{
 			if (Advertisement.isInitialized == false) 
 			{
-				Advertisement.Initialize (Game_ID, isTestMode);
+				Advertisement.Initialize (gameID_Android, isTestMode);
 			}
 		}
 	}
@@ -68,7 +64,7 @@ public class UnityAdsManager : SingletonMonoBehaviour<UnityAdsManager>
 			Advertisement.Show ("rewardedVideoZone", options);
 		}
 
-		SingletonMonoBehaviour<GameManager>.Instance.Pause (false);
+		GameManager.Instance.Pause (false);
 	}
 
 	public void ShowRewardedAdForResult(){
