@@ -7,12 +7,12 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job, through the scene that the example builds: each starts from a new scene, with its
-/// settings in a folder of its own, after a first frame.
+/// The game's scripts played through the scene that the example builds: each test starts from a new
+/// scene, with its settings in a folder of its own, after a first frame.
 /// </summary>
-public class JobTests
+public class GameScriptTests
 {
-    public JobTests()
+    public GameScriptTests()
     {
         Engine.Clear();
         Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
